@@ -1,34 +1,54 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Runtime.InteropServices;
+using System.ServiceModel;
+using AppServer;
 using KEdIndicBD;
 using Xunit;
 
 /// <summary>
 /// Each job of the library run as a COM caller runs it, through IKEdIndic and Midas.IAppServer,
 /// against the application server's stand-in; then the rules and error paths the jobs rest on.
+/// Each test hosts its own stand-in on a free loopback port: Mono's net.tcp listener can drop a
+/// new connection that arrives while it is still closing an earlier session.
 /// </summary>
-public class KEdIndicTests : IClassFixture<AppServerFixture>, IDisposable
+public class KEdIndicTests : IDisposable
 {
-    readonly AppServerFixture server;
+    readonly int port;
+    ServiceHost host;
     readonly KEdIndic kedindic = new KEdIndic();
     object owner, data;
     string error;
     int count;
 
-    public KEdIndicTests(AppServerFixture server) { this.server = server; }
+    public KEdIndicTests()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        host = AppServerService.Open(port);
+    }
+
+    string Address { get { return "127.0.0.1:" + port; } }
 
     IKEdIndic Com { get { return kedindic; } }
     Midas.IAppServer Provider { get { return kedindic; } }
 
     object[] Login(string user = "ana")
     {
-        Com.Set_Appserver(server.Address, "KEdIndicWCF");
+        Com.Set_Appserver(Address, "KEdIndicWCF");
         Assert.Equal(0, Com.ProgramLogin(new object[] { user, "clave" }, out data, out error));
         return (object[])data;
     }
 
-    public void Dispose() { kedindic.Dispose(); }
+    public void Dispose()
+    {
+        kedindic.Dispose();
+        host.Close();
+    }
 
     [Fact]
     public void SetAppserverConnectsANewSession()
@@ -147,7 +167,7 @@ public class KEdIndicTests : IClassFixture<AppServerFixture>, IDisposable
     [Fact]
     public void RefusedLoginReturnsTheServersText()
     {
-        Com.Set_Appserver(server.Address, "KEdIndicWCF");
+        Com.Set_Appserver(Address, "KEdIndicWCF");
         Assert.Equal(1, Com.ProgramLogin(new object[] { "", "clave" }, out data, out error));
         Assert.Empty((object[])data);
         Assert.Equal("Falta el usuario", error);
@@ -156,7 +176,7 @@ public class KEdIndicTests : IClassFixture<AppServerFixture>, IDisposable
     [Fact]
     public void CallBeforeLoginCarriesTheFaultText()
     {
-        Com.Set_Appserver(server.Address, "KEdIndicWCF");
+        Com.Set_Appserver(Address, "KEdIndicWCF");
         var e = Assert.Throws<COMException>(() => Com.GenerarRMT(new object[] { "a" }));
         Assert.Equal("No hay sesión: ingrese primero con ProgramLogin", e.Message);
     }
@@ -187,7 +207,8 @@ public class KEdIndicTests : IClassFixture<AppServerFixture>, IDisposable
     public void DroppedSessionExpiresAndALoginBringsItBack()
     {
         Login();
-        server.Restart();
+        host.Close();
+        host = AppServerService.Open(port);
         var e = Assert.Throws<COMException>(() => Com.BuscarFechaServidor());
         Assert.Equal("System.TimeoutExceptionSu Sesión ha expirado, por favor ingrese nuevamente", e.Message);
         Login();
