@@ -56,8 +56,9 @@ namespace KEdIndicBD
         {
             g_valueA = valueA;
             g_valueB = valueB;
-            // Replaces the channel without closing the old one; the session-bound service state
+            // Releases the old channel before replacing it; the session-bound service state
             // lives on the new channel only after ProgramLogin.
+            this.Dispose();
             this.com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKEdIndicWCF>(valueA, valueB).Channel;
         }
 
