@@ -22,12 +22,12 @@ namespace KEdIndicBD
             {
                 throw new COMException(ex.Message);
             }
-            catch (CommunicationException)
+            catch (CommunicationException ex)
             {
+                // The delta may have run before the connection dropped, so it is not sent
+                // again: the session is restored and the caller is told the call failed.
                 InicializaServer();
-                vResult =  com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (vResult == null) return DBNull.Value;
-                return vResult;
+                throw new COMException(ex.GetType().FullName + ex.Message);
             }
             catch (TimeoutException ex)
             {
@@ -213,10 +213,12 @@ namespace KEdIndicBD
             {
                 throw new COMException(ex.Message);
             }
-            catch (CommunicationException)
+            catch (CommunicationException ex)
             {
+                // The command may have run before the connection dropped, so it is not sent
+                // again: the session is restored and the caller is told the call failed.
                 InicializaServer();
-                com.AS_Execute(ProviderName, CommandText, ref Params, ref OwnerData);
+                throw new COMException(ex.GetType().FullName + ex.Message);
             }
             catch (TimeoutException ex)
             {
@@ -287,14 +289,12 @@ namespace KEdIndicBD
             {
                 throw new COMException(ex.Message);
             }
-            catch (CommunicationException)
+            catch (CommunicationException ex)
             {
-                // The retry resends the same vDataIN, so the server may run the request twice if
-                // the first attempt reached it before the link dropped.
+                // The request may have run before the connection dropped, so it is not sent
+                // again: the session is restored and the caller is told the call failed.
                 InicializaServer();
-                pResult = com.Generic(vDataIN, out vDataOUT);
-                pDataOUT = vDataOUT;
-                return pResult;
+                throw new COMException(ex.GetType().FullName + ex.Message);
             }
             catch (TimeoutException ex)
             {
@@ -402,14 +402,12 @@ namespace KEdIndicBD
             {
                 throw new COMException(ex.Message);
             }
-            catch (CommunicationException)
+            catch (CommunicationException ex)
             {
-                // Retrying a non-idempotent generation step after a communication error can
-                // execute it twice on the server.
+                // The generation may have run before the connection dropped, so it is not sent
+                // again: the session is restored and the caller is told the call failed.
                 InicializaServer();
-                vDataIN = (object[])pDataIN;
-                pResult = com.GenerarRMT(vDataIN);
-                return pResult;
+                throw new COMException(ex.GetType().FullName + ex.Message);
             }
             catch (TimeoutException ex)
             {
@@ -455,8 +453,8 @@ namespace KEdIndicBD
             try
             {
                 vDataIN = (object[])pDataIN;
-                // pStError is an out parameter, so each path must assign it before returning; both
-                // the first call and the retry fill it from the service.
+                // pStError is an out parameter, so each path must assign it before returning; the
+                // call fills it from the service.
                 pResult = com.EjecutarSQL(vDataIN, out vDataOUT, out pStError);
                 pDataOUT = vDataOUT;
                 return pResult;
@@ -465,15 +463,12 @@ namespace KEdIndicBD
             {
                 throw new COMException(ex.Message);
             }
-            catch (CommunicationException)
+            catch (CommunicationException ex)
             {
-                // The SQL is sent again after a fresh login, so a statement that already ran
-                // before the connection dropped will run a second time.
+                // The statement may have run before the connection dropped, so it is not sent
+                // again: the session is restored and the caller is told the call failed.
                 InicializaServer();
-                vDataIN = (object[])pDataIN;
-                pResult = com.EjecutarSQL(vDataIN, out vDataOUT, out pStError);
-                pDataOUT = vDataOUT;
-                return pResult;
+                throw new COMException(ex.GetType().FullName + ex.Message);
             }
             catch (TimeoutException ex)
             {
