@@ -16,7 +16,7 @@ namespace KEdIndicBD
         /// Appended to the exception type name when a call times out, so a COM caller sees a
         /// session-expired text rather than the transport message.
         /// </summary>
-        private string Message = "Su Sesión ha expirado, por favor ingrese nuevamente";
+        private string SessionExpiredMessage = "Su Sesión ha expirado, por favor ingrese nuevamente";
         KEdIndicBD.ServiceReference.IKEdIndicWCF com = null;
         /// <summary>
         /// Kept from the last ProgramLogin so InicializaServer can log in again with the same data
