@@ -53,7 +53,7 @@ namespace KEdIndicBD
             if (Params is DBNull)
                 Params = "";
 
-            if (Params is object[] && !(Params is DBNull))
+            if (Params is object[])
                 pParams = (object[])Params;
             else
             {
