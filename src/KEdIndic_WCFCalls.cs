@@ -251,7 +251,6 @@ namespace KEdIndicBD
             }
             catch (CommunicationException ex)
             {
-                if (((IClientChannel)this.com).State == CommunicationState.Opened) throw new COMException(ex.Message);
                 throw new COMException(ex.Message);
             }
             catch (TimeoutException ex)
