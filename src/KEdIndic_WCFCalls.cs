@@ -390,12 +390,10 @@ namespace KEdIndicBD
         public int GenerarRMT(object pDataIN)
         {
             object[] vDataIN;
-            int pResult;
             try
             {
                 vDataIN = (object[])pDataIN;
-                pResult = com.GenerarRMT(vDataIN);
-                return pResult;
+                return com.GenerarRMT(vDataIN);
             }
             catch (FaultException ex)
             {
