@@ -1,4 +1,4 @@
-// Uses KEdIndic as a COM caller would, through IKEdIndic and Midas.IAppServer, running every job
+// Uses KEdIndic as a COM caller would, through IKEdIndic and Midas.IAppServer, making every call
 // once against the application server at the given address.
 // Arguments: address (host:port), user, password, company.
 using System;

@@ -9,8 +9,8 @@ using KEdIndicBD;
 using Xunit;
 
 /// <summary>
-/// Each job of the library run as a COM caller runs it, through IKEdIndic and Midas.IAppServer,
-/// against the application server's stand-in; then the rules and error paths the jobs rest on.
+/// Each call of the library made as a COM caller makes it, through IKEdIndic and Midas.IAppServer,
+/// against the application server's stand-in; then the rules and error paths the calls rest on.
 /// Each test hosts its own stand-in on a free loopback port: Mono's net.tcp listener can drop a
 /// new connection that arrives while it is still closing an earlier session.
 /// </summary>
